@@ -1,0 +1,104 @@
+using UnityEngine;
+using Xunit;
+
+public class InLevelUiTests : GameTest
+{
+	[Fact]
+	public void LevelTenAsksForARatingAndNoResumesPlay()
+	{
+		Boot(null, ("CurrentLevel", 10));
+		Do("ContinueGame", "wait 3.5");
+
+		Assert.Contains("Rate game now!\nReward: +5000 coins", Drawn);
+		Assert.Equal(At(0f, -5f), Position("UI-Buttons"));
+		Do("wait 5");
+		Assert.Equal(299, Game.totalTime);
+
+		Do("RatingNo", "wait 1");
+		Assert.Contains("Level 10\nPasskey: LAUT", Drawn);
+		Assert.Equal(At(0f, -3f), Position("UI-Buttons"));
+		Assert.Equal(298, Game.totalTime);
+		Assert.Equal(1, PlayerPrefs.GetInt("ShowRate2"));
+	}
+
+	[Fact]
+	public void RatingYesRewardsOnLevelTenAndElsewhereReturnsToTheMenu()
+	{
+		Boot(null, ("CurrentLevel", 10));
+		Do("ContinueGame", "wait 3.5", "RatingYes");
+
+		Assert.Equal("Level10", Scene);
+		Assert.Equal(5000, Game.totalScore);
+		Assert.Equal(1, Count("url: https://"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ShowRate"));
+
+		Game.currentLevel = 3;
+		Do("RatingYes");
+		Assert.Equal("Menu", Scene);
+		Assert.Equal(5000, Game.totalScore);
+	}
+
+	[Fact]
+	public void LevelSixteenStaysClosedWithoutTheUnlock()
+	{
+		Boot(null, ("CurrentLevel", 16));
+		Do("ContinueGame", "wait 3.5", "wait 5");
+
+		Assert.Contains("Get all 51 levels + secret level now!", Drawn);
+		Assert.Equal(At(0f, -5f), Position("UI-Buttons"));
+		Assert.Equal(299, Game.totalTime);
+		Assert.Equal(0, Count("sound: levelMusic"));
+		Assert.False(GameManager.allLevelsUnlocked);
+	}
+
+	static bool Icon(string name) { return Find(name).GetComponent<HUDControl>().icon.active; }
+
+	[Fact]
+	public void KeyAndScrollIconsFollowTheirCounts()
+	{
+		Boot(new[] { "Player 0 0", "KeyChest 0 -0.4", "ChestLocked 0 -0.8", "Scroll 0.4 -0.4", "DoorMagic 0.8 -0.4", "KeyDoor 0.4 0", "DoorLocked 0.4 0.4" });
+		Do("Campaign", "wait 3.5", "DownActivated");
+		Assert.True(Icon("HUDKeyChest"));
+		Assert.Contains("Chest keys x1", Drawn);
+		Do("InteractActivated");
+		Assert.False(Icon("HUDKeyChest"));
+		Assert.Contains("Chest keys x0", Drawn);
+
+		Do("RightActivated", "RightActivated");
+		Assert.True(Icon("HUDMagicScroll"));
+		Assert.Contains("Scrolls x1", Drawn);
+		Do("InteractActivated");
+		Assert.False(Icon("HUDMagicScroll"));
+		Assert.Contains("Scrolls x0", Drawn);
+
+		Do("UpActivated", "UpActivated");
+		Assert.True(Icon("HUDKeyDoor"));
+		Assert.Contains("Door keys x1", Drawn);
+		Do("InteractActivated");
+		Assert.False(Icon("HUDKeyDoor"));
+		Assert.Contains("Door keys x0", Drawn);
+	}
+
+	[Fact]
+	public void ItemAchievementsShowTheirBadgesAndUnlockTheSecretRoute()
+	{
+		Boot(new[] { "Player 0 0", "Scepter 0 -0.4", "Mirror 0 -0.8", "Vase 0 -1.2" });
+		Do("Campaign", "wait 3.5", "DownActivated");
+		AchievementControl badge = Find("AchScepter 1").GetComponent<AchievementControl>();
+		Assert.Equal(badge.shownPosition, badge.transform.position);
+		Assert.Contains("Achievement unlocked!\n+35000", Drawn);
+		Do("DownActivated", "DownActivated", "wait 2");
+		Assert.Equal(badge.hiddenPosition, badge.transform.position);
+		Assert.Equal(105000, Game.totalScore);
+		Assert.Equal(1, PlayerPrefs.GetInt("ThreeItemAch"));
+
+		Do("UpdateTrap", "UpdateTrap");
+		Assert.Equal(140000, Game.totalScore);
+		Assert.Equal(1, PlayerPrefs.GetInt("ShowTrap"));
+
+		Do("DeleteAchievements");
+		Assert.Equal("Achievements", Scene);
+		Assert.False(Game.achievementScepterOn || Game.allThreeItemAchFound || Game.achievementTrapOn);
+		Assert.Equal(0, PlayerPrefs.GetInt("ShowScepter", 1) + PlayerPrefs.GetInt("ThreeItemAch", 1) + PlayerPrefs.GetInt("ShowTrap", 1));
+	}
+}
