@@ -141,10 +141,7 @@ public class PlayerControl : MonoBehaviour
 
 	void StandStill()
 	{
-		GameManager.Instance.movingLeft = false;
-		GameManager.Instance.movingRight = false;
-		GameManager.Instance.movingUp = false;
-		GameManager.Instance.movingDown = false;
+		MoveFinished();
 		GameManager.Instance.turnedLeft = false;
 		GameManager.Instance.turnedRight = false;
 		GameManager.Instance.turnedUp = false;

@@ -57,26 +57,21 @@ public class InLevelUiTests : GameTest
 	public void KeyAndScrollIconsFollowTheirCounts()
 	{
 		Boot(new[] { "Player 0 0", "KeyChest 0 -0.4", "ChestLocked 0 -0.8", "Scroll 0.4 -0.4", "DoorMagic 0.8 -0.4", "KeyDoor 0.4 0", "DoorLocked 0.4 0.4" });
-		Do("Campaign", "wait 3.5", "DownActivated");
-		Assert.True(Icon("HUDKeyChest"));
-		Assert.Contains("Chest keys x1", Drawn);
-		Do("InteractActivated");
-		Assert.False(Icon("HUDKeyChest"));
-		Assert.Contains("Chest keys x0", Drawn);
-
-		Do("RightActivated", "RightActivated");
-		Assert.True(Icon("HUDMagicScroll"));
-		Assert.Contains("Scrolls x1", Drawn);
-		Do("InteractActivated");
-		Assert.False(Icon("HUDMagicScroll"));
-		Assert.Contains("Scrolls x0", Drawn);
-
-		Do("UpActivated", "UpActivated");
-		Assert.True(Icon("HUDKeyDoor"));
-		Assert.Contains("Door keys x1", Drawn);
-		Do("InteractActivated");
-		Assert.False(Icon("HUDKeyDoor"));
-		Assert.Contains("Door keys x0", Drawn);
+		Do("Campaign", "wait 3.5");
+		foreach ((string hud, string caption, string[] walk) in new[]
+		{
+			("HUDKeyChest", "Chest keys", new[] { "DownActivated" }),
+			("HUDMagicScroll", "Scrolls", new[] { "RightActivated", "RightActivated" }),
+			("HUDKeyDoor", "Door keys", new[] { "UpActivated", "UpActivated" }),
+		})
+		{
+			Do(walk);
+			Assert.True(Icon(hud));
+			Assert.Contains(caption + " x1", Drawn);
+			Do("InteractActivated");
+			Assert.False(Icon(hud));
+			Assert.Contains(caption + " x0", Drawn);
+		}
 	}
 
 	[Fact]
