@@ -146,8 +146,9 @@ public static class Host
 
 		foreach (string line in Layout.Where(l => l.Trim().Length > 0))
 		{
-			float[] at = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
-			Build(line.Split(' ')[0], at[0], at[1], at.Length > 2 ? at[2] : 0f);
+			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			float[] at = words.Skip(1).Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+			Build(words[0], at[0], at[1], at.Length > 2 ? at[2] : 0f);
 		}
 	}
 
