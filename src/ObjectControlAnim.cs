@@ -108,7 +108,7 @@ public class ObjectControlAnim : MonoBehaviour
 	}
 	
 	
-	void OnTriggerWall (Collider triggered)
+	void OnTriggerEnter (Collider triggered)
 	{
 		
 		

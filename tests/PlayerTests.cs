@@ -61,6 +61,22 @@ public class PlayerTests : GameTest
 		Assert.True(Game.hasMagicCrystal);
 	}
 
+	[Theory]
+	[InlineData("Wall")]
+	[InlineData("ElecField")]
+	public void CarriedCrystalStopsBeforeAWallOrTheField(string obstacle)
+	{
+		Boot(new[] { "Player 0 0", "MagicCrystal 0.4 0", obstacle + " 1.2 0", "MagicCrystalSpot 1.6 0 0.0053" });
+		Do("Campaign", "wait 3.5", "RightActivated", "InteractActivated", "RightActivated", "RightActivated");
+		Assert.Equal(1, Count("sound: wallSound"));
+		Assert.Equal(obstacle == "ElecField" ? 1 : 0, Count("sound: elecFieldSound"));
+		Assert.Equal(At(0.4f, 0f), Position("Princess"));
+		Assert.Equal(0.8f, Find("MagicCrystal").GetComponent<ObjectControlAnim>().theActualMagicCrystal.position.x, 3);
+
+		Do("InteractActivated");
+		Assert.Contains("Crystals 0/3", Drawn);
+	}
+
 	[Fact]
 	public void TrapDoorHitRestartsTheLevelOnce()
 	{
