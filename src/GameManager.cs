@@ -607,7 +607,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// On level 10 a Yes answer resumes play in place. It shows the level text, grants 5000 points,
-    /// starts the clock and restores the buttons. On any other level it returns to the menu.
+    /// starts the clock and restores the buttons, input and pausing. On any other level it returns
+    /// to the menu.
     /// </summary>
     public void RatingYes()
     {
@@ -621,6 +622,8 @@ public class GameManager : MonoBehaviour
             InvokeRepeating("UpdateTime", 1, 1);
             GameObject UIB = GameObject.Find("UI-Buttons");
             UIB.GetComponent < ButtonInGameControl > ().MoveInsideScreen();
+            PauseMenu.canPause = true;
+            gotHit = false;
         }
         ratedYet = true;
         PlayerPrefs.SetInt("ShowRate", ratedYet ? 1 : 0);
@@ -648,6 +651,8 @@ public class GameManager : MonoBehaviour
         InvokeRepeating("UpdateTime", 1, 1);
         GameObject UIB = GameObject.Find("UI-Buttons");
         UIB.GetComponent < ButtonInGameControl > ().MoveInsideScreen();
+        PauseMenu.canPause = true;
+        gotHit = false;
     }
 
     /// <summary>
@@ -963,6 +968,7 @@ public class GameManager : MonoBehaviour
     {
         yield return new WaitForSeconds(2f);
 		
+        addAchievementScore = 0;
         if (startedFromBeginning == true && totalLivesKept == true)
         {
             addAchievementScore = addAchievementScore + 1;
@@ -1062,10 +1068,10 @@ public class GameManager : MonoBehaviour
     public void UpdateObjects()
     {
         // The counter grows in every mode. The achievement fires only in a campaign started from
-        // level 1, on every call once the count is at or above 333.
+        // level 1, on the call that brings the count to 333.
         achievementObjectsNumber = achievementObjectsNumber + 1;
 
-        if (startedFromBeginning == true && (achievementObjectsNumber >= 333))
+        if (startedFromBeginning == true && (achievementObjectsNumber == 333))
         {   
             // Show Achievement
             GameObject go = GameObject.Find("AchObjects 1");
@@ -1087,7 +1093,7 @@ public class GameManager : MonoBehaviour
         // Same pattern as objects, with a threshold of 5 scrolls.
         achievementScrollsNumber = achievementScrollsNumber + 1;
 
-        if (startedFromBeginning == true && (achievementScrollsNumber >= 5))
+        if (startedFromBeginning == true && (achievementScrollsNumber == 5))
         {   
             // Show Achievement
             GameObject go = GameObject.Find("AchScrolls 1");
@@ -1849,8 +1855,8 @@ public class GameManager : MonoBehaviour
 	    	rePositionedWall = true;
 	    
 		    SendMessage("ShowInGameUI");
-	        // Pausing is re-enabled and gotHit cleared only here, after a fresh level load.
-	        // Completing a level or being hit disables them until then.
+	        // Pausing is re-enabled and gotHit cleared here, after a fresh level load, or by the
+	        // rating answer on level 10. Completing a level or being hit disables them until then.
 	        PauseMenu.canPause = true;
 		    gotHit = false;
 		    gotHitStart = false;

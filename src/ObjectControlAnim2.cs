@@ -64,8 +64,10 @@ public class ObjectControlAnim2 : MonoBehaviour
 		objectSprite.Play ("emptyAnim");
 		objectSprite.AnimationCompleted = null;
 
-		// With its collider off, the field no longer raises any trigger events.
+		// With its collider off, the field no longer raises any trigger events, not even the exit
+		// that would release the trap block, so it is released here.
 		GetComponent<Collider>().enabled = false;
+		GameManager.Instance.cannotSetTrap = false;
 		
 	}
 	

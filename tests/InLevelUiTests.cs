@@ -6,8 +6,11 @@ public class InLevelUiTests : GameTest
 	[Fact]
 	public void LevelTenAsksForARatingAndNoResumesPlay()
 	{
-		Boot(null, ("CurrentLevel", 10));
+		Boot(null, ("CurrentLevel", 9));
 		Do("ContinueGame", "wait 3.5");
+		Game.totalTime = 3;
+		Game.StartCompletedLevel();
+		Do("wait 11", "wait 3.5");
 
 		Assert.Contains("Rate game now!\nReward: +5000 coins", Drawn);
 		Assert.Equal(At(0f, -5f), Position("UI-Buttons"));
@@ -19,6 +22,11 @@ public class InLevelUiTests : GameTest
 		Assert.Equal(At(0f, -3f), Position("UI-Buttons"));
 		Assert.Equal(298, Game.totalTime);
 		Assert.Equal(1, PlayerPrefs.GetInt("ShowRate2"));
+
+		// Level 9's completion stopped input and pausing; the answer gives them back.
+		Do("DownActivated");
+		Assert.Equal(At(0f, -0.4f), Position("Princess"));
+		Assert.True(PauseMenu.canPause);
 	}
 
 	[Fact]
@@ -90,6 +98,12 @@ public class InLevelUiTests : GameTest
 		Do("UpdateTrap", "UpdateTrap");
 		Assert.Equal(140000, Game.totalScore);
 		Assert.Equal(1, PlayerPrefs.GetInt("ShowTrap"));
+
+		// The 333rd object and the 5th scroll give their achievement; the next ones do not.
+		Game.achievementObjectsNumber = 331;
+		Game.achievementScrollsNumber = 3;
+		Do("UpdateObjects", "UpdateObjects", "UpdateObjects", "UpdateScrolls", "UpdateScrolls", "UpdateScrolls");
+		Assert.Equal(210000, Game.totalScore);
 
 		Do("DeleteAchievements");
 		Assert.Equal("Achievements", Scene);
