@@ -11,6 +11,8 @@ public class GameManager : MonoBehaviour
     public bool upButton;
     public bool downButton;
     public bool interactButton;
+    public bool interactKeyDown;
+    private bool interactKeyPressed;
     public bool pauseButton;
     public bool undoButton;
     public bool leftButtonPressed;
@@ -185,8 +187,23 @@ public class GameManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The trigger callbacks read the G key through interactKeyDown, which holds a press from the
+    /// frame's Update for exactly one physics step: a short frame runs none, a long one several.
+    /// </summary>
+    private void FixedUpdate()
+    {
+        interactKeyDown = interactKeyPressed;
+        interactKeyPressed = false;
+    }
+
     private void Update()
     {
+        if (Input.GetKeyDown(KeyCode.G))
+        {
+            interactKeyPressed = true;
+        }
+
         // While the hit sequence is running, any movement or turn flag restarts the level. After
         // the first restart the method returns, so the turn check is not also run in the same
         // frame.

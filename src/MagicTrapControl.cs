@@ -109,7 +109,7 @@ public class MagicTrapControl : MonoBehaviour
 		{
 			if (triggered.gameObject.tag == "Player")
 			{
-				if (Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton == true)
+				if (GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton == true)
 				{
 					if (GameManager.Instance.gotHitStart)
 					{

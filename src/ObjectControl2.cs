@@ -454,7 +454,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 					// Input is either the G key or the shared interactButton flag. Every branch
 					// that opens an object clears the flag, so one press cannot open two objects.
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 						// Repeats the earlier gotHitStart guard at the moment of the press.
 						if(GameManager.Instance.gotHitStart){
 							return;
@@ -478,7 +478,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 				}else if(gameObject.tag == "DoorLocked"){
 				
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 						
 						if(GameManager.Instance.gotHitStart){
 							return;
@@ -507,7 +507,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 				}else if(gameObject.tag == "DoorMagic"){
 				
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 						
 						if(GameManager.Instance.gotHitStart){
 							return;
@@ -535,7 +535,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 				}else if(gameObject.tag == "ChestLocked"){
 					
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 						
 						if(GameManager.Instance.gotHitStart){
 							return;
@@ -650,7 +650,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 				}else if(gameObject.tag == "ChestLocked2"){
 					
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 						
 						if(GameManager.Instance.gotHitStart){
 							return;
@@ -706,7 +706,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 				}else if(gameObject.tag == "ChestLocked3"){
 					
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 					
 						if(GameManager.Instance.gotHitStart){
 							return;
@@ -744,7 +744,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 				}else if(gameObject.tag == "Switch"){
 					
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 					
 						Debug.Log("Switch");
 						
@@ -774,7 +774,7 @@ public class ObjectControl2 : MonoBehaviour {
 						
 				}else if(gameObject.tag == "Chest"){
 					
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 						
 						Debug.Log("Chest");
 						
@@ -912,7 +912,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 				}else if(gameObject.tag == "Chest2"){
 					
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 						
 						Debug.Log("Chest");
 						
@@ -980,7 +980,7 @@ public class ObjectControl2 : MonoBehaviour {
 					
 				}else if(gameObject.tag == "Chest3"){
 					
-					if(Input.GetKeyDown(KeyCode.G) || GameManager.Instance.interactButton){
+					if(GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton){
 						
 						Debug.Log("Chest");
 						

@@ -210,7 +210,7 @@ public class ObjectControlAnim : MonoBehaviour
 					}
 					
 					
-					if (Input.GetKeyDown(KeyCode.G)  ||   GameManager.Instance.interactButton ) {
+					if (GameManager.Instance.interactKeyDown  ||   GameManager.Instance.interactButton ) {
 						
 						
 						if (GameManager.Instance.gotHitStart) {
@@ -344,7 +344,7 @@ public class ObjectControlAnim : MonoBehaviour
 					
 					
 					
-					if (Input.GetKeyDown(KeyCode.G)  ||   GameManager.Instance.interactButton ) {
+					if (GameManager.Instance.interactKeyDown  ||   GameManager.Instance.interactButton ) {
 						
 						
 						

@@ -121,7 +121,7 @@ public class ObjectControlAnim2 : MonoBehaviour
 			if (gameObject.tag == "MagicPearl") {
 				
 				
-				if ( Input.GetKeyDown (KeyCode.G) || GameManager.Instance.interactButton ) {
+				if ( GameManager.Instance.interactKeyDown || GameManager.Instance.interactButton ) {
 					
 					if (GameManager.Instance.gotHitStart) {
 						return;

@@ -39,6 +39,8 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static int frameCount;
+		static long physicsNow;
+		const long FixedStep = 20000;
 
 		/// <summary>The host's hook: builds the named scene's objects.</summary>
 		public static Action<string> LoadScene;
@@ -70,7 +72,16 @@ namespace UnityEngine
 					Call(b, "Start", null);
 				}
 			}
-			Triggers();
+			// As in Unity, a frame runs as many 0.02 s physics steps as its time covers: none in a
+			// short frame, several in a long one.
+			for (; physicsNow + FixedStep <= now; physicsNow += FixedStep)
+			{
+				foreach (MonoBehaviour b in Live())
+				{
+					if (b.started && Runs(b)) Call(b, "FixedUpdate", null);
+				}
+				Triggers();
+			}
 			foreach (MonoBehaviour b in Live())
 			{
 				if (b.started && Runs(b)) Call(b, "Update", null);
@@ -110,6 +121,7 @@ namespace UnityEngine
 			keysDown.Clear();
 			pendingScene = null;
 			now = 0;
+			physicsNow = 0;
 			frameCount = 0;
 			Application.loadedLevelName = string.Empty;
 		}

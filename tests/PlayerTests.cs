@@ -61,6 +61,31 @@ public class PlayerTests : GameTest
 		Assert.True(Game.hasMagicCrystal);
 	}
 
+	/// <summary>Presses G in a frame of the given length, then lets 0.6 s pass.</summary>
+	static void PressG(float frame)
+	{
+		Engine.PressKey(KeyCode.G);
+		Engine.Step(frame);
+		Engine.Run(0.6f);
+	}
+
+	[Fact]
+	public void GKeyActsOncePerPressInShortAndLongFrames()
+	{
+		Boot(new[] { "Player 0 0", "MagicCrystal 0.4 0", "MagicPearl 0 0.4" });
+		Do("Campaign", "wait 3.5", "RightActivated");
+
+		// A 0.04 s frame runs two physics steps, a 0.01 s frame none.
+		PressG(0.04f);
+		Assert.True(Game.hasMagicCrystal);
+		PressG(0.01f);
+		Assert.False(Game.hasMagicCrystal);
+
+		Do("UpActivated");
+		PressG(0.01f);
+		Assert.Contains("Blue Magic Pearl\n+50000", Drawn);
+	}
+
 	[Theory]
 	[InlineData("Wall")]
 	[InlineData("ElecField")]
