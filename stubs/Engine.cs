@@ -76,16 +76,10 @@ namespace UnityEngine
 			// short frame, several in a long one.
 			for (; physicsNow + FixedStep <= now; physicsNow += FixedStep)
 			{
-				foreach (MonoBehaviour b in Live())
-				{
-					if (b.started && Runs(b)) Call(b, "FixedUpdate", null);
-				}
+				CallStarted("FixedUpdate");
 				Triggers();
 			}
-			foreach (MonoBehaviour b in Live())
-			{
-				if (b.started && Runs(b)) Call(b, "Update", null);
-			}
+			CallStarted("Update");
 			foreach (Invocation invocation in invocations.ToList())
 			{
 				while (invocation.alive && !invocation.owner.IsDead && invocation.next <= now)
@@ -101,10 +95,7 @@ namespace UnityEngine
 			}
 			routines.RemoveAll(r => r.owner.IsDead);
 			drawn.Clear();
-			foreach (MonoBehaviour b in Live())
-			{
-				if (b.started && Runs(b)) Call(b, "OnGUI", null);
-			}
+			CallStarted("OnGUI");
 			if (pendingScene != null) Load();
 		}
 
@@ -129,6 +120,15 @@ namespace UnityEngine
 		static long Ticks(float seconds) { return (long)Math.Round(seconds * 1e6); }
 
 		static List<MonoBehaviour> Live() { return objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>().ToList()).ToList(); }
+
+		/// <summary>Sends a frame message to every started behaviour that runs.</summary>
+		static void CallStarted(string name)
+		{
+			foreach (MonoBehaviour b in Live())
+			{
+				if (b.started && Runs(b)) Call(b, name, null);
+			}
+		}
 
 		static bool Runs(MonoBehaviour b) { return !b.IsDead && b.enabled && b.gameObject.activeInHierarchy; }
 
