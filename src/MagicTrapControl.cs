@@ -158,7 +158,7 @@ public class MagicTrapControl : MonoBehaviour
 		
 	private void TrapHasBeenActivatedOrRecollected()
 	{
-		transform.position = new Vector3(trapStartingPosition.x, trapStartingPosition.y, trapStartingPosition.z);
+		transform.position = trapStartingPosition;
 		// magicTrapHasBeenSet stays true for another 0.5 s, so a press straight after pickup or
 		// activation cannot lay it again at once.
 		StartCoroutine(TimeTillReSetTrap());

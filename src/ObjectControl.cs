@@ -21,8 +21,6 @@ public class ObjectControl : MonoBehaviour
 		// isShown is true, so this activates the object; pickups later pass !isShown to hide it.
 		gameObject.SetActiveRecursively(isShown);
 		
-		transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
-		
 		// A z of exactly 0.0053 in the scene marks the sliding wall; exact float equality means
 		// the editor value must match precisely.
 		if (transform.position.z == 0.0053f)

@@ -39,9 +39,6 @@ public class ObjectControl2 : MonoBehaviour {
 		open.SetActiveRecursively(!isShown);
 		closed.SetActiveRecursively(isShown);
 		
-		// Writes the position back unchanged, so nothing moves here.
-		transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y,  gameObject.transform.position.z);
-		
 		// The z coordinate picks the index of a crystal spot, from 0.0053 for spot 1 up in steps
 		// of 0.0001 to 0.0067 for spot 15. These are exact float comparisons, so z must be typed
 		// to match exactly; any other z leaves the tag as plain "MagicCrystalSpot", and that tag

@@ -721,8 +721,6 @@ public class ObjectControlAnim : MonoBehaviour
 							
 							MusicManager.Instance.StartFX(crystalPickUpSound);
 							
-							theActualMagicCrystal.position = new Vector3(theActualMagicCrystal.position.x, theActualMagicCrystal.position.y, theActualMagicCrystal.position.z);
-							
 						}	
 						
 						

@@ -28,8 +28,6 @@ public class ObjectControlAnim2 : MonoBehaviour
 		
 		theActualObject = objectSprite.gameObject.transform;
 		
-		theActualObject.position = new Vector3(theActualObject.position.x, theActualObject.position.y, theActualObject.position.z);
-		
 		
 		if (gameObject.tag != "MagicPearl") {
 			
